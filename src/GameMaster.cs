@@ -190,9 +190,7 @@ public class GameMaster : MonoBehaviour
         // levels 14 and 15).
         for (int i = 0; i < totalEnemy; i++)
         {
-            // The integer overload excludes the upper bound, so only Dino1..Dino4 are ever picked
-            // and Dinos[4] is never spawned.
-            int num = Random.Range(0, 4);
+            int num = Random.Range(0, Dinos.Length);
             Instantiate(Dinos[num], Levels[i].transform.position, Levels[i].transform.rotation);
 
         }

@@ -32,6 +32,7 @@ public class GameMaster : MonoBehaviour
     public bool togle;
     public PlayerWeapons WeaponNo;
     public GameObject StartPoint;
+    float LevelTime;
 
     void Awake()
     {
@@ -186,6 +187,7 @@ public class GameMaster : MonoBehaviour
         {
             TimeLeft = 500;
         }
+        LevelTime = TimeLeft;
         // One creature per spawn point, so Levels must hold at least totalEnemy entries (20 for
         // levels 14 and 15).
         for (int i = 0; i < totalEnemy; i++)
@@ -216,8 +218,8 @@ public class GameMaster : MonoBehaviour
         }
 
         // This stays true on every frame of the delay, so each frame starts another coroutine
-        // until time is frozen at the complete panel.
-        if (TimeLeft > 0 && totalEnemy <= 0 && health > 5.1f)
+        // until the complete panel shows.
+        if (TimeLeft > 0 && totalEnemy <= 0 && health > 5.1f && PanelName != "LevelCompletPanel")
         {
             StartCoroutine("WaitFroWhile");
         }
@@ -235,8 +237,8 @@ public class GameMaster : MonoBehaviour
                 TimeLeft -= Time.deltaTime;
 
                 float minutes = Mathf.Floor(TimeLeft / 60);
-                // For TimeLeft 125.4 this gives minutes 2 and seconds 5.4, which shows as 02:05.
-                float seconds = TimeLeft % 60;
+                // For TimeLeft 125.4 this gives minutes 2 and seconds 5, which shows as 02:05.
+                float seconds = Mathf.Floor(TimeLeft % 60);
                 TimerTex.text = string.Format("{0:00}:{1:00}", minutes, seconds);
                 enemyLeft.text = totalEnemy.ToString();
 
@@ -281,7 +283,7 @@ public class GameMaster : MonoBehaviour
 
                     togle = false;
                 }
-                // Completing level N stores the key L(N+1) as 1; finishing level 14 or higher
+                // Completing level N stores the key L(N+1) as 1; finishing level 15 or higher
                 // unlocks nothing further.
                 if (LockingManagement.LevelNumber == 1)
                 {
@@ -334,6 +336,10 @@ public class GameMaster : MonoBehaviour
                 else if (LockingManagement.LevelNumber == 13)
                 {
                     PlayerPrefs.SetInt("L14", 1);
+                }
+                else if (LockingManagement.LevelNumber == 14)
+                {
+                    PlayerPrefs.SetInt("L15", 1);
                 }
                 break;
         }
@@ -543,15 +549,20 @@ public class GameMaster : MonoBehaviour
         allAudioSources = FindObjectsOfType<AudioSource>();
         foreach (AudioSource audioS in allAudioSources)
         {
-            audioS.mute = true;
+            audioS.mute = false;
         }
 
         Time.timeScale = 1;
+        // A game over from the timer gets the level's time back, or it would end again at once.
+        if (TimeLeft < 0)
+        {
+            TimeLeft = LevelTime;
+        }
         // The player is moved back to StartPoint so the fight restarts from a known position.
         PlayerHealth.transform.position = StartPoint.transform.position;
 
-        // Unlike Resume, togle is left false here, so a later game over will not run its mute pass
-        // again.
+        // Like Resume, togle is set back to true, so a later game over runs its mute pass again.
+        togle = true;
         if (GameOverPanel.activeSelf)
         {
             PanelName = "GamePlayPanel";

@@ -24,7 +24,7 @@ public class LevelTests : EngineTest
         var master = LevelScene.Build();
         Engine.Step(0.02f);
         Assert.True(master.GetComponent<AudioSource>().isPlaying);
-        Assert.Equal("03:20", master.TimerTex.text);
+        Assert.Equal("03:19", master.TimerTex.text);
         Assert.Equal(7, master.totalEnemy);
         var creatures = Object.FindObjectsOfType<DeerAi>();
         Assert.Equal(master.Levels.Take(7).Select(p => p.transform.position), creatures.Select(c => c.transform.position));
@@ -46,7 +46,7 @@ public class LevelTests : EngineTest
         Engine.Step(1f);
         Assert.Equal(0.427f, master.healthimage.fillAmount, 3);
         Assert.Equal("42", master.HealthText.text);
-        Assert.Equal("01:59", master.TimerTex.text);
+        Assert.Equal("01:58", master.TimerTex.text);
 
         master.PanelName = "PausePanel";
         float timeLeft = master.TimeLeft;
@@ -132,6 +132,12 @@ public class LevelTests : EngineTest
         Assert.True(won.LevelCompletPanel.activeSelf);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("L2"));
+
+        Engine.Reset();
+        LockingManagement.LevelNumber = 14;
+        StartLevel().PanelName = "LevelCompletPanel";
+        Engine.Step(0.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("L15"));
     }
 
     [Fact]
@@ -198,6 +204,19 @@ public class LevelTests : EngineTest
         Engine.Step(0.1f);
         Assert.True(master.GamePlayPanel.activeSelf);
         Assert.Equal(1, Time.timeScale);
+        Assert.All(Object.FindObjectsOfType<AudioSource>(), a => Assert.False(a.mute));
+
+        // A later game over, here from the timer, mutes again, and the revive gives the level's time back.
+        master.TimeLeft = 0.05f;
+        Engine.Step(0.1f);
+        Engine.Step(0.1f);
+        Assert.True(master.GameOverPanel.activeSelf);
+        Assert.All(Object.FindObjectsOfType<AudioSource>(), a => Assert.True(a.mute));
+        master.ShowRewardedAd();
+        Engine.Step(0.1f);
+        Engine.Step(0.1f);
+        Assert.True(master.GamePlayPanel.activeSelf);
+        Assert.Equal("01:59", master.TimerTex.text);
     }
 
     [Fact]

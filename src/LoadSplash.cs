@@ -23,10 +23,10 @@ public class LoadSplash : MonoBehaviour
 
     IEnumerator Load()
     {
-        // The two waits add up to a three-second splash before the main menu loads.
+        // The two waits add up to a three-second splash before the scene named by LevelName loads.
         yield return new WaitForSeconds(1);     
         yield return new WaitForSeconds(2);
         Debug.Log("run");
-        Application.LoadLevel("MainMenu");
+        Application.LoadLevel(LevelName);
     }
 }

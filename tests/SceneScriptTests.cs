@@ -34,7 +34,7 @@ public class SceneScriptTests : EngineTest
     public void SplashLoadsTheMainMenuAfterThreeSecondsOfGameTime()
     {
         Time.timeScale = 0;
-        new GameObject("Splash").AddComponent<LoadSplash>();
+        new GameObject("Splash").AddComponent<LoadSplash>().LevelName = "MainMenu";
         Engine.Step(0.5f);
         Assert.Equal(1, Time.timeScale);
         for (int i = 0; i < 5; i++)

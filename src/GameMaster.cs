@@ -203,9 +203,8 @@ public class GameMaster : MonoBehaviour
         // Health at or below 5.1 counts as dead, so the end checks never wait for exactly zero.
         health = PlayerHealth.hitPoints;
 
-        float healthNow = PlayerHealth.hitPoints;
-        healthimage.fillAmount = healthNow / 100;
-        HealthText.text = Mathf.Floor(healthNow).ToString();
+        healthimage.fillAmount = health / 100;
+        HealthText.text = Mathf.Floor(health).ToString();
 
         // Losing needs creatures still alive; if the last one dies as time runs out, the win check
         // below decides instead.
@@ -263,10 +262,6 @@ public class GameMaster : MonoBehaviour
                     foreach (AudioSource audioS in allAudioSources)
                     {
                         audioS.mute = true;
-                    }
-                    if (togle == true)
-                    {
-                        togle = false;
                     }
                     togle = false;
                 }
@@ -358,9 +353,6 @@ public class GameMaster : MonoBehaviour
                 foreach (AudioSource audioS in allAudioSources)
                 {
                     audioS.mute = true;
-                }
-                if (togle == true)
-                {
                 }
                 togle = false;
             }
@@ -543,8 +535,7 @@ public class GameMaster : MonoBehaviour
     }
     public void GameOverResume()
     {
-        // Sets hit points to exactly 100 whatever they were before.
-        PlayerHealth.hitPoints += 100f - PlayerHealth.hitPoints;
+        PlayerHealth.hitPoints = 100f;
         AudioSource[] allAudioSources;
         allAudioSources = FindObjectsOfType<AudioSource>();
         foreach (AudioSource audioS in allAudioSources)

@@ -220,7 +220,7 @@ public class GameMaster : MonoBehaviour
         // until the complete panel shows.
         if (TimeLeft > 0 && totalEnemy <= 0 && health > 5.1f && PanelName != "LevelCompletPanel")
         {
-            StartCoroutine("WaitFroWhile");
+            StartCoroutine("WaitForWhile");
         }
 
         switch (PanelName)
@@ -562,7 +562,7 @@ public class GameMaster : MonoBehaviour
         
     }
 
-    IEnumerator WaitFroWhile()
+    IEnumerator WaitForWhile()
     {
         yield return new WaitForSeconds(2);
         PanelName = "LevelCompletPanel";

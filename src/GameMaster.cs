@@ -490,9 +490,7 @@ public class GameMaster : MonoBehaviour
     }
     void PlayerSpawnpoint()
     {
-        // Both values are computed and never used, so the player spawn does not change with level.
-        int numOne = LockingManagement.LevelNumber - 1;
-        int numTwo = numOne - 1;
+        // Does nothing, so the player spawn does not change with level.
     }
 
     public void Continue()
